@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Purchasing;
 public class MainMenuManager : MonoBehaviour
 {
     #region Variables
@@ -413,7 +412,7 @@ public class MainMenuManager : MonoBehaviour
         else
         {
             SoundOn = false;
-            Listener.enabled = true;
+            Listener.enabled = false;
         }
     }
 }
