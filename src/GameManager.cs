@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
     {
         if (state)
         {
-            if (!CurrentRole)
+            if (!CurrentRole && IsAllowedToGetOutOfCar)
             {
                 foreach (var i in CarElements)
                 {
@@ -238,9 +238,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // IsAllowedToGetOutOfCar gates the enter branch here. AllowedToGetInCar sets
-            // IsAllowedToGetInCar, which this method never reads.
-            if (IsAllowedToGetOutOfCar)
+            if (IsAllowedToGetInCar)
             {
                 if (CurrentRole)
                 {

@@ -28,6 +28,7 @@ public class GoalVerifier : MonoBehaviour
             }
 
             gameManager.EventCleared(true);
+            OnLevelComplete.Invoke();
 
             // Disabled so the event is reported once. Without this, EventCleared would run every
             // frame.

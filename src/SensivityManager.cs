@@ -28,7 +28,8 @@ public class SensivityManager : MonoBehaviour
     {
         print(VTPcamera.currentState.xMouseSensitivity);
 
-        VTPcamera.currentState.xMouseSensitivity= 0 ;
+        VTPcamera.currentState.xMouseSensitivity = SensivitySlider.value;
+        SensivityText.text = SensivitySlider.value.ToString();
         print(VTPcamera.currentState.xMouseSensitivity);
     }
    
