@@ -53,7 +53,9 @@ public static class Host
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "axis":
-                CrossPlatformInputManager.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                string axis = line.Trim().Substring(5);
+                int cut = axis.LastIndexOf(' ');
+                CrossPlatformInputManager.SetAxis(axis.Substring(0, cut), float.Parse(axis.Substring(cut + 1), CultureInfo.InvariantCulture));
                 break;
             case "show":
                 Show(Find(words[1]));

@@ -144,7 +144,7 @@ public static class Scenes
     /// </summary>
     static GameObject Car(string name, Vector3 position)
     {
-        GameObject car = Make(name, null, true, typeof(Rigidbody), typeof(CustomVehicleStats), typeof(AudioSource), typeof(MobileInputGet), typeof(VehicleParent), typeof(PlaySpark));
+        GameObject car = Make(name, null, true, typeof(Rigidbody), typeof(Collider), typeof(CustomVehicleStats), typeof(AudioSource), typeof(MobileInputGet), typeof(VehicleParent), typeof(PlaySpark));
         car.layer = 18;
         var stats = car.GetComponent<CustomVehicleStats>();
         Set(stats, "PlayerCanUse", true);

@@ -18,6 +18,11 @@ namespace Invector.vCamera
     public class vThirdPersonCameraState
     {
         public float xMouseSensitivity = 3;
+
+        public override string ToString()
+        {
+            return "xMouseSensitivity " + xMouseSensitivity;
+        }
     }
 }
 
