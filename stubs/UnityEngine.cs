@@ -95,15 +95,6 @@ namespace UnityEngine
                     {
                         f.SetValue(c, mapped);
                     }
-                    else if (value is Object[] array)
-                    {
-                        var copy = (Object[])array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                        {
-                            if (copy[i] is Object e && map.TryGetValue(e, out Object m)) copy[i] = m;
-                        }
-                        f.SetValue(c, copy);
-                    }
                 }
             }
         }
@@ -213,8 +204,6 @@ namespace UnityEngine
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -301,7 +290,6 @@ namespace UnityEngine
 
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)now; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -321,7 +309,8 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+            double frames = Math.Round(seconds / FrameTime);
+            for (int i = 0; i < frames; i++)
             {
                 Frame();
             }

@@ -72,7 +72,7 @@ public class MenuTests : GameTest
         Do("MainMenu Control");
         Assert.True(Obj("ControlPopup").activeSelf);
         Assert.False(Obj("SettingsPopup").activeSelf);
-        Do("MainMenu ControlSwitchButton 2", "MainMenu ControlBack");
+        Do("MainMenu ControlSwitchButton 2", "MainMenu ControlSwitchButton 3", "MainMenu ControlBack");
         Assert.False(Obj("ControlPopup").activeSelf);
         Assert.True(Obj("SettingsPopup").activeSelf);
         Do("MainMenu SettingsBack");
@@ -82,14 +82,6 @@ public class MenuTests : GameTest
         City();
         Assert.True(Obj("ControlType2").activeSelf);
         Assert.False(Obj("ControlType0").activeSelf);
-    }
-
-    [Fact]
-    public void ControlSwitchButtonIgnoresAnotherIndex()
-    {
-        Host.Load(0);
-        Do("MainMenu ControlSwitchButton 1", "MainMenu ControlSwitchButton 3");
-        Assert.Equal(1, PlayerPrefs.GetInt("ControlType"));
     }
 
     [Fact]
