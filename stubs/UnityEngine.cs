@@ -153,7 +153,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            return components.Where(c => c).OfType<T>().FirstOrDefault();
+            return GetComponents<T>().FirstOrDefault();
         }
 
         public Component GetComponent(Type type)
