@@ -122,16 +122,13 @@ public static class Host
 
     static void Assign(Component target, string name, string value)
     {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        PropertyInfo p = target.GetType().GetProperty(name);
+        if (p != null) p.SetValue(target, Convert(value, p.PropertyType, target.gameObject));
+        else
         {
-            PropertyInfo p = t.GetProperty(name, Members | BindingFlags.Instance);
-            FieldInfo f = t.GetField(name, Members | BindingFlags.Instance);
-            if (p != null) p.SetValue(target, Convert(value, p.PropertyType, target.gameObject));
-            else if (f != null) f.SetValue(target, Convert(value, f.FieldType, target.gameObject));
-            else continue;
-            return;
+            FieldInfo f = Scenes.FieldOf(target, name);
+            f.SetValue(target, Convert(value, f.FieldType, target.gameObject));
         }
-        throw new MissingMemberException(target.GetType().Name + " has no " + name);
     }
 
     static object Convert(string text, Type type, GameObject receiver)

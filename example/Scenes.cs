@@ -244,7 +244,10 @@ public static class Scenes
         ((UnityEvent)FieldOf(owner, field).GetValue(owner)).AddListener(call);
     }
 
-    static FieldInfo FieldOf(object owner, string field)
+    /// <summary>
+    /// The owner's field of that name, public or private, declared by its type or a base type.
+    /// </summary>
+    public static FieldInfo FieldOf(object owner, string field)
     {
         for (Type t = owner.GetType(); t != null; t = t.BaseType)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -57,7 +56,7 @@ public abstract class GameTest
 
     protected static object Field(object owner, string name)
     {
-        return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        return Scenes.FieldOf(owner, name).GetValue(owner);
     }
 
     protected static int Scene()
