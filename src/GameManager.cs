@@ -108,6 +108,7 @@ public class GameManager : MonoBehaviour
 
     bool TimerActive;
     float MaxTime;
+    Coroutine TimerRoutine;
 
     bool DidLevelFail;
 
@@ -471,18 +472,22 @@ public class GameManager : MonoBehaviour
     #region Timer Panel Control 
     public void StartTimer(float time)
     {
+        if (TimerRoutine != null)
+        {
+            StopCoroutine(TimerRoutine);
+        }
         TimerActive = true;
         MaxTime = time;
         TimerPopup.SetActive(true);
         TimerPopupText.text = "Time: " + (int)MaxTime;
-        StartCoroutine(timeCheck());
+        TimerRoutine = StartCoroutine(timeCheck());
     }
 
 
     /// <summary>
     /// Runs one tick per second by restarting itself. Example: StartTimer(10) shows 10, then 9 one
     /// second later, and fails the level when the display reaches 0. StopTimer ends the chain at
-    /// the next tick.
+    /// the next tick without failing the level, and StartTimer ends any earlier chain.
     /// </summary>
     IEnumerator timeCheck()
     {
@@ -493,14 +498,14 @@ public class GameManager : MonoBehaviour
             yield return new WaitForSeconds(1f);
             TimerPopupText.text = "Time: " + (int)MaxTime;
 
-            if (MaxTime <= 0)
+            if (MaxTime <= 0 && TimerActive)
             {
                 TimerActive = false;
                 LevelFailed();
             }
             else
             {
-                StartCoroutine(timeCheck());
+                TimerRoutine = StartCoroutine(timeCheck());
             }
         }
     }

@@ -254,6 +254,11 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.coroutines.Remove(routine);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);
@@ -339,6 +344,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToArray())
             {
+                if (!coroutines.Contains(c)) continue;
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
                 else if (Time.frameCount >= c.resumeFrame && Time.now + 1e-6 >= c.resumeTime) Step(c);
             }

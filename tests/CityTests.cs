@@ -133,11 +133,17 @@ public class CityTests : GameTest
     }
 
     [Fact]
-    public void StopTimerStopsTheCount()
+    public void StopTimerStopsTheCountAndStartTimerRestartsIt()
     {
         City();
         Do("GameManager StartTimer 3", "GameManager StopTimer", "wait 4");
         Assert.Equal("Time: 2", Text("TimerPopupText"));
+        Do("GameManager StartTimer 1", "wait 0.5", "GameManager StopTimer", "wait 2");
+        Assert.False(Obj("LevelFailPopup").activeSelf);
+
+        Do("GameManager StartTimer 3", "wait 0.5", "GameManager StartTimer 3", "wait 1");
+        Assert.Equal("Time: 2", Text("TimerPopupText"));
+        Do("wait 1.9");
         Assert.False(Obj("LevelFailPopup").activeSelf);
     }
 

@@ -120,8 +120,10 @@ public class ScriptTests : GameTest
         Assert.Equal(24, camera.eulerAngles.x, 1);
         Assert.Equal(0, camera.eulerAngles.y, 1);
 
-        Do("CarCamera SetCameraMove true", "axis Mouse X 1", "wait 1", "axis Mouse X 0");
-        Assert.InRange(camera.eulerAngles.y, 1, 10);
+        Do("CarCamera SetCameraMove true", "axis Mouse X 1", "wait 1", "axis Mouse X 0", "wait 1");
+        Assert.Equal(25, camera.eulerAngles.y, 1);
+        Do("CarCamera SetCameraMove false", "wait 1");
+        Assert.Equal(0, (camera.eulerAngles.y + 180) % 360 - 180, 1);
     }
 
     [Fact]

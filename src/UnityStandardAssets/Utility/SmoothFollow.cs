@@ -87,14 +87,14 @@ namespace UnityStandardAssets.Utility
 
             if (camMove == true)
             {
-                // With 0 the Lerp factor is 0, so LateUpdate keeps the current yaw and the camera
-                // stops turning with the target. 9.1 turns it back to the target quickly.
-                rotationDamping = 9.1f;
+                // With 0 the Lerp factor is 0, so LateUpdate keeps the yaw that the mouse turns and
+                // the camera stops turning with the target. 9.1 turns it back to the target quickly.
+                rotationDamping = 0.0f;
 
             }
             else
             {
-                rotationDamping = 0.0f;
+                rotationDamping = 9.1f;
             }
         }
     }
