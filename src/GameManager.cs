@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour
     int RandomEvents;
     int SpeicalEvents;
     int TotalEvents;
-    v_AIController[] test;
+    v_AIController[] PausedAIControllers;
 
     private void Awake()
     {
@@ -397,10 +397,10 @@ public class GameManager : MonoBehaviour
     #region Game Control
     public void PauseGame()
     {
-        // The AI list is cached in test so ResumeGame re-enables exactly the controllers that were
-        // disabled here.
-        test = FindObjectsOfType<v_AIController>();
-        foreach (var i in test)
+        // The AI list is cached in PausedAIControllers so ResumeGame re-enables exactly the
+        // controllers that were disabled here.
+        PausedAIControllers = FindObjectsOfType<v_AIController>();
+        foreach (var i in PausedAIControllers)
         {
             i.enabled = false;
         }
@@ -449,7 +449,7 @@ public class GameManager : MonoBehaviour
     IEnumerator enableAIInScene()
     {
         yield return new WaitForSeconds(1);
-        foreach (var i in test)
+        foreach (var i in PausedAIControllers)
         {
             i.enabled = true;
         }

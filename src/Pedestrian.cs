@@ -81,10 +81,10 @@ public class Pedestrian : MonoBehaviour
 
         rb.AddForce(Force, ForceMode.Impulse);
 
-        MonoBehaviour[] lis = GetComponentsInChildren<MonoBehaviour>();
-        foreach (MonoBehaviour li in lis)
+        MonoBehaviour[] behaviours = GetComponentsInChildren<MonoBehaviour>();
+        foreach (MonoBehaviour behaviour in behaviours)
         {
-            li.enabled = false;
+            behaviour.enabled = false;
         }
         this.enabled = false;
     }
