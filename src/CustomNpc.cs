@@ -21,7 +21,7 @@ public class CustomNpc : MonoBehaviour
         anim = GetComponent<Animator>();
         // A step of 1 moves "Armed" a whole unit in this single call, for example from 0 to 1,
         // since Start runs only once.
-        AnimatiorValues("Armed", 1f,1f); 
+        AnimatorValues("Armed", 1f,1f); 
 
         if (PlaySpecialAnimation)
         {
@@ -41,7 +41,7 @@ public class CustomNpc : MonoBehaviour
     /// Same stepping as in Pedestrian. It returns early once the cached value approximately equals
     /// newValue.
     /// </summary>
-    void AnimatiorValues(string axisName, float newValue, float changeInValue = 0.05f)
+    void AnimatorValues(string axisName, float newValue, float changeInValue = 0.05f)
     {
         if (Mathf.Approximately(currentValue, newValue))
         {

@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour
     AsyncOperation async;
 
     int RandomEvents;
-    int SpeicalEvents;
+    int SpecialEvents;
     int TotalEvents;
     v_AIController[] PausedAIControllers;
 
@@ -137,16 +137,16 @@ public class GameManager : MonoBehaviour
             // one place only would make saved progress read back as zero.
             if (!PlayerPrefs.HasKey("SepcialEvents"))
             {
-                SpeicalEvents = 0;
+                SpecialEvents = 0;
             }
             else
             {
-                SpeicalEvents = PlayerPrefs.GetInt("SepcialEvents");
+                SpecialEvents = PlayerPrefs.GetInt("SepcialEvents");
             }
 
             // Example: 3 random plus 2 special cleared gives TotalEvents 5, so LevelManager turns
             // on Events[5].
-            TotalEvents = RandomEvents + SpeicalEvents;
+            TotalEvents = RandomEvents + SpecialEvents;
         }
         else
         {
@@ -176,8 +176,8 @@ public class GameManager : MonoBehaviour
         {
             if (state)
             {
-                SpeicalEvents++;
-                PlayerPrefs.SetInt("SepcialEvents", SpeicalEvents);
+                SpecialEvents++;
+                PlayerPrefs.SetInt("SepcialEvents", SpecialEvents);
             }
             else
             {
@@ -282,9 +282,9 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Clears the text, opens the panel with the EasyTween toggle, then types the text one
     /// character every 0.01 s. With a button, the button is enabled at the end and the panel stays
-    /// open. Without one, the panel closes after ClosingDelay unless ClosePnael is false.
+    /// open. Without one, the panel closes after ClosingDelay unless ClosePanel is false.
     /// </summary>
-    IEnumerator AnimatePanel(GameObject Panel, Text TextElement = null, string text = "", Button btn = null, bool ClosePnael = true, float OpeningDelay = 0, float ClosingDelay = 0)
+    IEnumerator AnimatePanel(GameObject Panel, Text TextElement = null, string text = "", Button btn = null, bool ClosePanel = true, float OpeningDelay = 0, float ClosingDelay = 0)
     {
         if (TextElement)
         {
@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(ClosingDelay); 
-            if (ClosePnael)
+            if (ClosePanel)
                 Panel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
         }
     }
@@ -363,9 +363,9 @@ public class GameManager : MonoBehaviour
         IsAllowedToGetInCar = state;
     }
 
-    public void AllowedToGetOutOfCar(bool sate)
+    public void AllowedToGetOutOfCar(bool state)
     {
-        IsAllowedToGetOutOfCar = sate;
+        IsAllowedToGetOutOfCar = state;
     }
 
     public int GetTotalEventsComplete()
@@ -404,7 +404,7 @@ public class GameManager : MonoBehaviour
         {
             i.enabled = false;
         }
-        StartCoroutine(AnimatePanel(PausePopup, ClosePnael: false));
+        StartCoroutine(AnimatePanel(PausePopup, ClosePanel: false));
         // Remembers which control canvas was visible so ResumeGame turns that same canvas back on.
         // ResumeGame depends on PauseGame having run first.
         if (RandomationCanvas.activeInHierarchy)
@@ -432,7 +432,7 @@ public class GameManager : MonoBehaviour
 
     public void ResumeGame()
     {
-        StartCoroutine(AnimatePanel(PausePopup, ClosePnael: false));
+        StartCoroutine(AnimatePanel(PausePopup, ClosePanel: false));
         SharedCanvas.SetActive(true);
 
         CurrentCanvas.SetActive(true);
@@ -531,7 +531,7 @@ public class GameManager : MonoBehaviour
 
         if (!DidLevelFail)
         {
-            StartCoroutine(AnimatePanel(LevelFailPopup, ClosePnael: false, OpeningDelay: delay));
+            StartCoroutine(AnimatePanel(LevelFailPopup, ClosePanel: false, OpeningDelay: delay));
             DidLevelFail = true;
 
             if (ConsoliAds.Instance)
@@ -551,7 +551,7 @@ public class GameManager : MonoBehaviour
             LevelCompletePopupContinueButton.SetActive(false);
         }
       
-        StartCoroutine(AnimatePanel(LevelCompletePopup, ClosePnael: false, OpeningDelay: 2));
+        StartCoroutine(AnimatePanel(LevelCompletePopup, ClosePanel: false, OpeningDelay: 2));
 
         if (ConsoliAds.Instance)
         {

@@ -36,7 +36,7 @@ public class Pedestrian : MonoBehaviour
     /// Moves the animator float one changeInValue step toward newValue per call. For example, 0.9
     /// heading to 1 with step 0.05 becomes 0.95.
     /// </summary>
-    void AnimatiorValues(string axisName, float newValue, float changeInValue = 0.05f)
+    void AnimatorValues(string axisName, float newValue, float changeInValue = 0.05f)
     {
         if (Mathf.Approximately(currentValue, newValue))
         {
